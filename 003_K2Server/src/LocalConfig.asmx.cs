@@ -1,7 +1,4 @@
-using CMC.M4QSR.Common;
 using K2Config;
-using K2DBConnection;
-using K2Lib;
 using System;
 using System.ComponentModel;
 using System.Web;

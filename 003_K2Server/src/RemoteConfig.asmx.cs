@@ -1,7 +1,4 @@
-using CMC.M4QSR.Common;
 using K2Config;
-using K2DBConnection;
-using K2Lib;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -11,7 +8,7 @@ using System.Xml;
 
 namespace K2_Server
 {
-    [WebService(Namespace = "http://www.vendor.example/M4GOConfigurations/")]
+    [WebService(Namespace = "http://www.remote-settings.example/M4GOConfigurations/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     [System.ComponentModel.ToolboxItem(false)]
     public class RemoteConfig : System.Web.Services.WebService

@@ -910,6 +910,39 @@ namespace K2Config
             // Error management
             AddWebLogToXml(ref xmlResponse);
         }
+
+        public void EnumUsers(ref XmlDocument xmlResponse)
+        {
+            if (IsRequestAllowed(true))
+            {
+                String M4GOHost, M4GOInstance;
+                int K2ServerLocalConfigTimeoutMinutes, CheckOtherServicesTimerMinutes;
+                bool K2ServerLocalConfigAsync;
+                GetLocalSettings(out M4GOHost, out M4GOInstance, out K2ServerLocalConfigTimeoutMinutes, out K2ServerLocalConfigAsync, out CheckOtherServicesTimerMinutes);
+                try
+                {
+                    System.ServiceModel.BasicHttpBinding myBinding = new System.ServiceModel.BasicHttpBinding();
+                    myBinding.MaxReceivedMessageSize = int.MaxValue;
+                    System.ServiceModel.EndpointAddress myEndpoint = new System.ServiceModel.EndpointAddress("http://" + M4GOHost + "/" +
+                        (String.IsNullOrWhiteSpace(M4GOInstance) ? "" : M4GOInstance + "/") + "LoginManager/LoginManager.asmx");
+                    LoginManager.AlrorelLoginManagerSoapClient myClient = new LoginManager.AlrorelLoginManagerSoapClient(myBinding, myEndpoint);
+                    foreach (String sUser in myClient.EnumAllUsers())
+                    {
+                        XmlElement xNode1 = xmlResponse.CreateElement("User");
+                        xmlResponse.DocumentElement.AppendChild(xNode1);
+                        XmlAttribute xmlAttribute1 = xmlResponse.CreateAttribute("name");
+                        xNode1.Attributes.Append(xmlAttribute1);
+                        xmlAttribute1.Value = sUser;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ReportException(ex, 798);
+                }
+            }
+            // Error management
+            AddWebLogToXml(ref xmlResponse);
+        }
         #endregion
 
         #region Cache management
@@ -2968,7 +3001,7 @@ namespace K2Config
                                     }
                                     else
                                     {
-                                        sbMailSubject.AppendFormat(Properties.Resources.msPINFCONFIGURATION, ConfigurationID);
+                                        sbMailSubject.AppendFormat(Properties.Resources.msPINGCONFIGURATION, ConfigurationID, CompanyName);
                                     }
                                     StringBuilder sbMailBody = new StringBuilder(200);
                                     sbMailBody.AppendFormat(Properties.Resources.mo_Dear, (String.IsNullOrWhiteSpace(CompanyName) ? ReceiverName : CompanyName));

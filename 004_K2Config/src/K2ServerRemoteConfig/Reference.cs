@@ -47,6 +47,248 @@ namespace K2Config.K2ServerRemoteConfig {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetTokenRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetToken", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public GetTokenRequestBody Body;
+        
+        public GetTokenRequest() {
+        }
+        
+        public GetTokenRequest(GetTokenRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.remote-settings.example/M4GOConfigurations/")]
+    public class GetTokenRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string Request;
+        
+        public GetTokenRequestBody() {
+        }
+        
+        public GetTokenRequestBody(string Request) {
+            this.Request = Request;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetTokenResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetTokenResponse", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public GetTokenResponseBody Body;
+        
+        public GetTokenResponse() {
+        }
+        
+        public GetTokenResponse(GetTokenResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.remote-settings.example/M4GOConfigurations/")]
+    public class GetTokenResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.Linq.XElement GetTokenResult;
+        
+        public GetTokenResponseBody() {
+        }
+        
+        public GetTokenResponseBody(System.Xml.Linq.XElement GetTokenResult) {
+            this.GetTokenResult = GetTokenResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetConfigurationRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetConfiguration", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public GetConfigurationRequestBody Body;
+        
+        public GetConfigurationRequest() {
+        }
+        
+        public GetConfigurationRequest(GetConfigurationRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.remote-settings.example/M4GOConfigurations/")]
+    public class GetConfigurationRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string Request;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string Token;
+        
+        public GetConfigurationRequestBody() {
+        }
+        
+        public GetConfigurationRequestBody(string Request, string Token) {
+            this.Request = Request;
+            this.Token = Token;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetConfigurationResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetConfigurationResponse", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public GetConfigurationResponseBody Body;
+        
+        public GetConfigurationResponse() {
+        }
+        
+        public GetConfigurationResponse(GetConfigurationResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.remote-settings.example/M4GOConfigurations/")]
+    public class GetConfigurationResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.Linq.XElement GetConfigurationResult;
+        
+        public GetConfigurationResponseBody() {
+        }
+        
+        public GetConfigurationResponseBody(System.Xml.Linq.XElement GetConfigurationResult) {
+            this.GetConfigurationResult = GetConfigurationResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class UpdateConfigurationRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="UpdateConfiguration", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public UpdateConfigurationRequestBody Body;
+        
+        public UpdateConfigurationRequest() {
+        }
+        
+        public UpdateConfigurationRequest(UpdateConfigurationRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class UpdateConfigurationResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="UpdateConfigurationResponse", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public UpdateConfigurationResponseBody Body;
+        
+        public UpdateConfigurationResponse() {
+        }
+        
+        public UpdateConfigurationResponse(UpdateConfigurationResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.remote-settings.example/M4GOConfigurations/")]
+    public class UpdateConfigurationResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.Linq.XElement UpdateConfigurationResult;
+        
+        public UpdateConfigurationResponseBody() {
+        }
+        
+        public UpdateConfigurationResponseBody(System.Xml.Linq.XElement UpdateConfigurationResult) {
+            this.UpdateConfigurationResult = UpdateConfigurationResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class VerifyConfigurationRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="VerifyConfiguration", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public VerifyConfigurationRequestBody Body;
+        
+        public VerifyConfigurationRequest() {
+        }
+        
+        public VerifyConfigurationRequest(VerifyConfigurationRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class VerifyConfigurationResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="VerifyConfigurationResponse", Namespace="http://www.remote-settings.example/M4GOConfigurations/", Order=0)]
+        public VerifyConfigurationResponseBody Body;
+        
+        public VerifyConfigurationResponse() {
+        }
+        
+        public VerifyConfigurationResponse(VerifyConfigurationResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.remote-settings.example/M4GOConfigurations/")]
+    public class VerifyConfigurationResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.Linq.XElement VerifyConfigurationResult;
+        
+        public VerifyConfigurationResponseBody() {
+        }
+        
+        public VerifyConfigurationResponseBody(System.Xml.Linq.XElement VerifyConfigurationResult) {
+            this.VerifyConfigurationResult = VerifyConfigurationResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public class RemoteConfigSoapClient : System.ServiceModel.ClientBase<RemoteConfigSoap>, RemoteConfigSoap {
         
         public RemoteConfigSoapClient() {

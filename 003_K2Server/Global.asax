@@ -1,0 +1,1 @@
+<%@ Application Codebehind="src/Global.asax.cs" Inherits="K2_Server.WebApiApplication" Language="C#" %>
