@@ -429,19 +429,26 @@ namespace K2Service
         protected void AddWebLogToXml(ref XmlDocument xmlResponse)
         {
             if (xmlResponse == null || xmlResponse.DocumentElement == null) return;
-            foreach (XmlNode xEntry in m_WebLog.DocumentElement.ChildNodes)
+            lock (m_WebLog)
             {
-                xmlResponse.DocumentElement.AppendChild(xmlResponse.ImportNode(xEntry, true));
+                foreach (XmlNode xEntry in m_WebLog.DocumentElement.ChildNodes)
+                {
+                    xmlResponse.DocumentElement.AppendChild(xmlResponse.ImportNode(xEntry, true));
+                }
             }
         }
 
         private void AddToWebLog(String Type, String Message, int EventID)
         {
             if (m_Request == null) return;
-            XmlElement xEntry = m_WebLog.CreateElement(Type);
-            xEntry.SetAttribute("code", EventID.ToString(NumberFormatInfo.InvariantInfo));
-            xEntry.SetAttribute("message", Message);
-            m_WebLog.DocumentElement.AppendChild(xEntry);
+            // A mail task may report while the response takes the web log.
+            lock (m_WebLog)
+            {
+                XmlElement xEntry = m_WebLog.CreateElement(Type);
+                xEntry.SetAttribute("code", EventID.ToString(NumberFormatInfo.InvariantInfo));
+                xEntry.SetAttribute("message", Message);
+                m_WebLog.DocumentElement.AppendChild(xEntry);
+            }
         }
 
         private void WriteEventLog(String Message, EventLogEntryType Type, int EventID)
