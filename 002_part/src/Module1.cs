@@ -2309,7 +2309,7 @@ internal unsafe partial class Module1
                   // If the full-size realloc throws OutOfMemoryException, a much smaller
                   // enlargement is tried. That lets registration still succeed when memory is
                   // tight.
-                  IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr((void*)onexitBegin), new IntPtr((Int32)(*__pexit_list_size * 4 + 8)));
+                  IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr((void*)onexitBegin), new IntPtr((Int32)(*__pexit_list_size * 4 + 16)));
                   onexitEnd = (delegate*<void>*)((nint)newBlock.ToPointer() - (nint)onexitBegin + (nint)onexitEnd);
                   onexitBegin = (delegate*<void>*)newBlock.ToPointer();
                   *__pexit_list_size += 4;
