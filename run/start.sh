@@ -58,7 +58,7 @@ http {
     fastcgi_temp_path $run/nginx.fastcgi;
     server {
         listen 127.0.0.1:8080;
-        root $top/003_K2Server;
+        root $top/K2_Server;
         location / {
             fastcgi_pass 127.0.0.1:9000;
             include /etc/nginx/fastcgi_params;
@@ -79,7 +79,7 @@ EOF
 background sqlserver dotnet "$top/stubs/sqlserver/bin/SqlServerStub.dll" "$run/eb.db" 1433
 background smtp /usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:2525
 background configservice mono "$top/stubs/configservice/bin/ConfigService.exe" http://127.0.0.1:8080/RemoteConfig.asmx
-background k2server fastcgi-mono-server4 /applications=/:"$top/003_K2Server" /socket=tcp:127.0.0.1:9000
+background k2server fastcgi-mono-server4 /applications=/:"$top/K2_Server" /socket=tcp:127.0.0.1:9000
 background loginmanager fastcgi-mono-server4 /applications=/:"$top/stubs/loginmanager" /socket=tcp:127.0.0.1:9001
 background nginx nginx -c "$run/nginx.conf"
 for port in 1433 2525 80 9000 9001 8080 8082; do

@@ -13,7 +13,7 @@
 // Usage:
 //   dotnet stubs/sqlserver/bin/SqlServerStub.dll <sqlite-file> [port] [schema-file]
 // port defaults to 1433. The data stays in <sqlite-file>. When that file has no tables yet, the
-// schema is created from [schema-file], by default 004_K2Config/src/M4GOEBConfigurations.sql,
+// schema is created from [schema-file], by default K2Config/src/M4GOEBConfigurations.sql,
 // looked for in every folder from the stub's own folder up to the root, then from the current
 // folder up (so it is found from the repo's build output or from the repo root).
 // Connection string for clients: Data Source=127.0.0.1,1433;Initial Catalog=EB;User ID=k2;Password=k2
@@ -32,7 +32,7 @@ namespace SqlServerStub
 {
     public static class Program
     {
-        public const string SchemaPath = "004_K2Config/src/M4GOEBConfigurations.sql";
+        public const string SchemaPath = "K2Config/src/M4GOEBConfigurations.sql";
 
         /// <summary>Declared type of each column of the database, by column name ("MaxHosts" -> "smallint").</summary>
         public static readonly Dictionary<String, String> ColumnTypes = new Dictionary<String, String>(StringComparer.OrdinalIgnoreCase);

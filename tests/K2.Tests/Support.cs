@@ -35,7 +35,7 @@ namespace K2.Tests
         /// <summary>
         /// K2_Server's folder, where it looks for UserInfo.config and the Licensed.config files on Linux.
         /// </summary>
-        public static String AppFolder { get { return Path.Combine(Repo, "003_K2Server"); } }
+        public static String AppFolder { get { return Path.Combine(Repo, "K2_Server"); } }
 
         /// <summary>
         /// Calls a web method of LocalConfig with HTTP POST.
