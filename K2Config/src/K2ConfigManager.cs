@@ -28,7 +28,7 @@ namespace K2Config
                                                                 "PRODUCTHASHCODE",
                                                                 "ISPUBLICCOMPANY"
                                                             };
-        private string m_CustomComaniesFolder = string.Empty;
+        private string m_CustomCompaniesFolder = string.Empty;
         private string m_AppDataFolder = string.Empty;
         private string m_RemoteWS = string.Empty;
 
@@ -165,7 +165,7 @@ namespace K2Config
         public string[] GetConfigurations(bool bAlsoNotExpired)
         {
             string[] aCfgs = null;
-            if (String.IsNullOrWhiteSpace(m_CustomComaniesFolder))
+            if (String.IsNullOrWhiteSpace(m_CustomCompaniesFolder))
             {
                 /*
                  *  Standard/Applications/ResKit2C/K2_Server/K2_ServerWS ->
@@ -173,17 +173,17 @@ namespace K2Config
                  *  Standard/Applications/ResKit2C/K2_Server/Files/Others ->
                  *  Custom
                  */
-                m_CustomComaniesFolder = AppDomain.CurrentDomain.BaseDirectory
+                m_CustomCompaniesFolder = AppDomain.CurrentDomain.BaseDirectory
                     .Replace(@"\Standard\Applications\ResKit2C\K2_Server\K2_ServerWS\", @"\Custom\")
                     .Replace(@"\Standard\Applications\ResKit2C\K2_Server\Files\Others\", @"\Custom\");
             }
-            string[] aFilesIdentified = System.IO.Directory.GetFiles(m_CustomComaniesFolder, "Configuration.xml", System.IO.SearchOption.AllDirectories);
+            string[] aFilesIdentified = System.IO.Directory.GetFiles(m_CustomCompaniesFolder, "Configuration.xml", System.IO.SearchOption.AllDirectories);
             if (Verbose)
             {
                 if (aFilesIdentified == null || aFilesIdentified.Length < 1)
                 {
                     StringBuilder sbMessage = new StringBuilder(200);
-                    sbMessage.AppendFormat(Properties.Resources.noCfgFileFound, m_CustomComaniesFolder);
+                    sbMessage.AppendFormat(Properties.Resources.noCfgFileFound, m_CustomCompaniesFolder);
                     ReportInformation(sbMessage.ToString(), 517, true);
                 }
             }
@@ -371,19 +371,19 @@ namespace K2Config
                     XmlElement xNode2 = xmlFile.CreateElement("Modules");
                     xmlFile.DocumentElement.AppendChild(xNode2);
                     OrderedDictionary Modules = new OrderedDictionary();
-                    XmlDocument xProD1 = new XmlDocument();
-                    xProD1.AppendChild(xProD1.CreateElement("Application"));
-                    GetConfig(ref xProD1, "ResKit2C", false);
-                    AddModules(ref Modules, xProD1);
-                    xProD1.DocumentElement.RemoveAll();
-                    GetConfig(ref xProD1, "UPie", true);
-                    AddModules(ref Modules, xProD1);
-                    xProD1.DocumentElement.RemoveAll();
-                    GetConfig(ref xProD1, "Express", true);
-                    AddModules(ref Modules, xProD1);
-                    xProD1.DocumentElement.RemoveAll();
-                    GetConfig(ref xProD1, "QnR", true);
-                    AddModules(ref Modules, xProD1);
+                    XmlDocument xProduct = new XmlDocument();
+                    xProduct.AppendChild(xProduct.CreateElement("Application"));
+                    GetConfig(ref xProduct, "ResKit2C", false);
+                    AddModules(ref Modules, xProduct);
+                    xProduct.DocumentElement.RemoveAll();
+                    GetConfig(ref xProduct, "UPie", true);
+                    AddModules(ref Modules, xProduct);
+                    xProduct.DocumentElement.RemoveAll();
+                    GetConfig(ref xProduct, "Express", true);
+                    AddModules(ref Modules, xProduct);
+                    xProduct.DocumentElement.RemoveAll();
+                    GetConfig(ref xProduct, "QnR", true);
+                    AddModules(ref Modules, xProduct);
                     foreach (String Key in Modules.Keys)
                     {
                         XmlElement xNode11 = xmlFile.CreateElement("Module");
@@ -1161,18 +1161,18 @@ namespace K2Config
         public void StartLocalConfigTimer()
         {
             StopLocalConfigTimer();
-            int CheckOtherServicesAndK2ConfigTimerMinutes = 30;
+            int CheckOtherServicesAndK2ConfigTimerSeconds = 30;
             if (m_LocalConfigTimer == null)
             {
                 m_LocalConfigTimer = new K2Timer();
                 m_LocalConfigTimer.Elapsed += LocalConfigTimer_Tick;
                 StringBuilder sbMessage = new StringBuilder(50);
-                sbMessage.AppendFormat(Properties.Resources.LocalConfigTimerSeconds, CheckOtherServicesAndK2ConfigTimerMinutes);
+                sbMessage.AppendFormat(Properties.Resources.LocalConfigTimerSeconds, CheckOtherServicesAndK2ConfigTimerSeconds);
                 ReportWarning(sbMessage.ToString(), 513);
             }
             if (m_LocalConfigTimer != null)
             {
-                m_LocalConfigTimer.Interval = CheckOtherServicesAndK2ConfigTimerMinutes * 1000;
+                m_LocalConfigTimer.Interval = CheckOtherServicesAndK2ConfigTimerSeconds * 1000;
                 m_LocalConfigTimer.Start();
             }
         }

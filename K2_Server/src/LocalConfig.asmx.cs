@@ -26,7 +26,7 @@ namespace K2_Server
         protected void InitManager(HttpRequest Request, out XmlDocument xmlResponse)
         {
             FinalizeManager();
-            m_K2Config = new K2WebConfigManager(GetType().Namespace.ToString(), Properties.Settings.Default.LogVerbose, Request, out xmlResponse);
+            m_K2Config = new K2WebConfigManager(GetType().Namespace, Properties.Settings.Default.LogVerbose, Request, out xmlResponse);
         }
 
         protected void FinalizeManager()
