@@ -780,7 +780,7 @@ internal unsafe partial class Module1
       try
       {
          if (p != null)
-            result = ahg(p);
+            result = JsonWrapperCtor(p);
          constructed = true;
       }
       finally
@@ -801,7 +801,7 @@ internal unsafe partial class Module1
       try
       {
          if (p != null)
-            result = ahg(p, Json);
+            result = JsonWrapperCtor(p, Json);
          constructed = true;
       }
       finally
@@ -1021,7 +1021,7 @@ internal unsafe partial class Module1
    {
       // Two bytes per char. Capping the count before multiplying keeps _Count * 2 within 32 bits.
       if (_Count > 2147483647u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 2u;
       // Requests of 4096 bytes or more go through the 32-byte aligned path. Smaller ones use plain
       // @new. A zero-byte request returns null without allocating.
@@ -1035,7 +1035,7 @@ internal unsafe partial class Module1
       // The sum wraps around when _Bytes is within 35 of UInt32.MaxValue. Wrapping makes _Total no
       // larger than _Bytes, which this check catches.
       if (_Total <= _Bytes)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Block = (UInt32)@new(_Total);
 
       if (_Block != 0u)
@@ -1073,9 +1073,9 @@ internal unsafe partial class Module1
    internal static Boolean HostLess(sK2host* p, sK2host* Right)
    {
       // Hosts are ordered by the string at offset 24 first. The string at offset 0 breaks ties.
-      Int32 result = alw((std.bb*)((nint)p + 24), (std.bb*)((nint)Right + 24));
+      Int32 result = StringCompare((std.bb*)((nint)p + 24), (std.bb*)((nint)Right + 24));
       if (result == 0)
-         result = alw((std.bb*)p, (std.bb*)Right);
+         result = StringCompare((std.bb*)p, (std.bb*)Right);
       return result < 0;
    }
 
@@ -1084,9 +1084,9 @@ internal unsafe partial class Module1
    {
       // Companies use the reverse order of HostLess. The string at offset 0 comes first and the
       // one at offset 24 breaks ties.
-      Int32 result = alw((std.bb*)p, (std.bb*)Right);
+      Int32 result = StringCompare((std.bb*)p, (std.bb*)Right);
       if (result == 0)
-         result = alw((std.bb*)((nint)p + 24), (std.bb*)((nint)Right + 24));
+         result = StringCompare((std.bb*)((nint)p + 24), (std.bb*)((nint)Right + 24));
       return result < 0;
    }
 
@@ -1135,7 +1135,7 @@ internal unsafe partial class Module1
 
    internal static void ReleaseTree(std.er* p)
    {
-      amn((std.fq*)p, (std.fx*)p);
+      EraseTreeAndHead((std.fq*)p, (std.fx*)p);
    }
 
    [return: MarshalAs(UnmanagedType.U1)]
@@ -1147,7 +1147,7 @@ internal unsafe partial class Module1
 
    internal static std.fa* TreeFind(std.fb* p, std.fa* s, std.bb* _Keyval)
    {
-      *(Int32*)s = (Int32)aml(p, _Keyval);
+      *(Int32*)s = (Int32)FindNode(p, _Keyval);
       return s;
    }
 
@@ -1164,7 +1164,7 @@ internal unsafe partial class Module1
          EraseSubtree((std.fq*)p, (std.fx*)p, *(std.fp**)((nint)_Pnode + 8));
          std.fp* _Erased = _Pnode;
          _Pnode = *(std.fp**)_Pnode;
-         ani((std.fx*)p, _Erased);
+         FreeNode((std.fx*)p, _Erased);
       }
       *(std.fp**)((nint)_Head + 4) = _Head;
       *(std.fp**)_Head = _Head;
@@ -1192,7 +1192,7 @@ internal unsafe partial class Module1
          EraseSubtree((std.fs*)p, (std.fz*)p, *(std.fr**)((nint)_Pnode + 8));
          std.fr* _Erased = _Pnode;
          _Pnode = *(std.fr**)_Pnode;
-         ank((std.fz*)p, _Erased);
+         FreeNode((std.fz*)p, _Erased);
       }
       *(std.fr**)((nint)_Head + 4) = _Head;
       *(std.fr**)_Head = _Head;
@@ -1209,7 +1209,7 @@ internal unsafe partial class Module1
          EraseSubtree((std.fu*)p, (std.ga*)p, *(std.ft**)((nint)_Pnode + 8));
          std.ft* _Erased = _Pnode;
          _Pnode = *(std.ft**)_Pnode;
-         anm((std.ga*)p, _Erased);
+         FreeNode((std.ga*)p, _Erased);
       }
       *(std.ft**)((nint)_Head + 4) = _Head;
       *(std.ft**)_Head = _Head;
@@ -1268,7 +1268,7 @@ internal unsafe partial class Module1
 
    internal static std.dz* IteratorIncrement(std.dz* p)
    {
-      alp((std.eb*)p);
+      IteratorIncrement((std.eb*)p);
       return p;
    }
 
@@ -1287,7 +1287,7 @@ internal unsafe partial class Module1
          EraseSubtree((std.fw*)p, (std.gb*)p, *(std.fv**)((nint)_Pnode + 8));
          std.fv* _Erased = _Pnode;
          _Pnode = *(std.fv**)_Pnode;
-         amt((std.gb*)p, _Erased);
+         FreeNode((std.gb*)p, _Erased);
       }
       *(std.fv**)((nint)_Head + 4) = _Head;
       *(std.fv**)_Head = _Head;
@@ -1358,7 +1358,7 @@ internal unsafe partial class Module1
          EraseSubtree(p, _Al, *(std.fp**)((nint)_Rootnode + 8));
          std.fp* _Erased = _Rootnode;
          _Rootnode = *(std.fp**)_Rootnode;
-         ani(_Al, _Erased);
+         FreeNode(_Al, _Erased);
       }
    }
 
@@ -1369,7 +1369,7 @@ internal unsafe partial class Module1
          EraseSubtree(p, _Al, *(std.fr**)((nint)_Rootnode + 8));
          std.fr* _Erased = _Rootnode;
          _Rootnode = *(std.fr**)_Rootnode;
-         ank(_Al, _Erased);
+         FreeNode(_Al, _Erased);
       }
    }
 
@@ -1380,7 +1380,7 @@ internal unsafe partial class Module1
          EraseSubtree(p, _Al, *(std.ft**)((nint)_Rootnode + 8));
          std.ft* _Erased = _Rootnode;
          _Rootnode = *(std.ft**)_Rootnode;
-         anm(_Al, _Erased);
+         FreeNode(_Al, _Erased);
       }
    }
 
@@ -1391,7 +1391,7 @@ internal unsafe partial class Module1
          EraseSubtree(p, _Al, *(std.fv**)((nint)_Rootnode + 8));
          std.fv* _Erased = _Rootnode;
          _Rootnode = *(std.fv**)_Rootnode;
-         amt(_Al, _Erased);
+         FreeNode(_Al, _Erased);
       }
    }
 
@@ -1413,7 +1413,7 @@ internal unsafe partial class Module1
       // This limit is the largest count whose 40-byte total still fits in 32 bits: 107374182 * 40
       // = 4294967280.
       if (_Count > 107374182u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 40u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.fp*)_Result;
@@ -1499,7 +1499,7 @@ internal unsafe partial class Module1
    {
       // Largest count for 100-byte nodes: 42949672 * 100 = 4294967200, which fits in 32 bits.
       if (_Count > 42949672u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 100u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.fn*)_Result;
@@ -1509,7 +1509,7 @@ internal unsafe partial class Module1
    {
       // Largest count for 48-byte nodes: 89478485 * 48 = 4294967280.
       if (_Count > 89478485u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 48u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.fr*)_Result;
@@ -1519,7 +1519,7 @@ internal unsafe partial class Module1
    {
       // Largest count for 104-byte nodes: 41297762 * 104 = 4294967248.
       if (_Count > 41297762u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 104u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.ft*)_Result;
@@ -1529,7 +1529,7 @@ internal unsafe partial class Module1
    {
       // Largest count for 64-byte nodes: 67108863 * 64 = 4294967232.
       if (_Count > 67108863u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 64u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.fv*)_Result;
@@ -1549,7 +1549,7 @@ internal unsafe partial class Module1
       try
       {
          if (p != null)
-            result = apl(p);
+            result = SQLiteWrapperCtor(p);
          constructed = true;
       }
       finally
@@ -1623,7 +1623,7 @@ internal unsafe partial class Module1
       try
       {
          if (p != null)
-            result = aqm(p);
+            result = XmlSchemaWrapperCtor(p);
          constructed = true;
       }
       finally
@@ -1663,7 +1663,7 @@ internal unsafe partial class Module1
       try
       {
          if (p != null)
-            result = aqz(p, RootName, RootPrefix, RootURI, AddDeclaration);
+            result = XmlWrapperCtor(p, RootName, RootPrefix, RootURI, AddDeclaration);
          constructed = true;
       }
       finally
@@ -1747,7 +1747,7 @@ internal unsafe partial class Module1
       {
          // The reference node is looked up by list key. An unknown key leaves the document
          // unchanged.
-         XmlNode RefNode = asv(p, RefNodeListKey);
+         XmlNode RefNode = GetNodeByListKey(p, RefNodeListKey);
          if (RefNode != null)
             GetXmlFile(a).RenameAttribute(RefNode, ToManagedString(OldAttributeName), ToManagedString(NewAttributeName));
       }
@@ -1758,7 +1758,7 @@ internal unsafe partial class Module1
       ip* a = (ip*)((nint)p + 4);
       if (PeekXmlFile(a) != null)
       {
-         XmlNode RefNode = asv(p, RefNodeListKey);
+         XmlNode RefNode = GetNodeByListKey(p, RefNodeListKey);
          if (RefNode != null)
             GetXmlFile(a).RemoveAttribute(RefNode, ToManagedString(AttributeName));
       }
@@ -1770,7 +1770,7 @@ internal unsafe partial class Module1
       ip* a = (ip*)((nint)p + 4);
       if (PeekXmlFile(a) == null)
          return false;
-      XmlNode RefNode = asv(p, RefNodeListKey);
+      XmlNode RefNode = GetNodeByListKey(p, RefNodeListKey);
       if (RefNode != null)
       {
          if (ChildsOnly)
@@ -1808,7 +1808,7 @@ internal unsafe partial class Module1
       // that case.
       if (PeekXmlFile(a) == null)
          return true;
-      XmlNode RefNode = asv(p, NodeListKey);
+      XmlNode RefNode = GetNodeByListKey(p, NodeListKey);
       if (RefNode != null)
       {
          RefNode.InnerText = ToManagedString(Text);
@@ -1823,7 +1823,7 @@ internal unsafe partial class Module1
       ip* a = (ip*)((nint)p + 4);
       if (PeekXmlFile(a) == null)
          return true;
-      XmlNode RefNode = asv(p, NodeListKey);
+      XmlNode RefNode = GetNodeByListKey(p, NodeListKey);
       if (RefNode != null)
       {
          // Only the first CDATA child is updated. If there is none, a new CDATA section is added.
@@ -1842,7 +1842,7 @@ internal unsafe partial class Module1
 
    internal static void DestroyAttributeMap(std.hv* p)
    {
-      aui((std.it*)p, (std.iy*)p);
+      EraseTreeAndHead((std.it*)p, (std.iy*)p);
    }
 
    internal static void XmlSetAttributes(CK2XmlWrapper* p, std.bb* NodeListKey, std.hv* Attributes)
@@ -1850,9 +1850,9 @@ internal unsafe partial class Module1
       // Nothing happens when the attribute map is empty. Its element count sits at offset 4.
       if (PeekXmlFile((ip*)((nint)p + 4)) != null && *(UInt32*)((nint)Attributes + 4) > 0u)
       {
-         XmlNode RefNode = asv(p, NodeListKey);
+         XmlNode RefNode = GetNodeByListKey(p, NodeListKey);
          if (RefNode != null)
-            asx(p, RefNode, Attributes);
+            SetNodeAttributes(p, RefNode, Attributes);
       }
    }
 
@@ -1866,7 +1866,7 @@ internal unsafe partial class Module1
       // An attribute name of length 0 returns false without looking up the node.
       if (*(Int32*)((nint)Attribute + 16) != 0)
       {
-         XmlNode RefNode = asv(p, NodeListKey);
+         XmlNode RefNode = GetNodeByListKey(p, NodeListKey);
          if (RefNode != null)
          {
             // Any nonzero value counts as true.
@@ -1879,7 +1879,7 @@ internal unsafe partial class Module1
 
    internal static void DestroyAttributeList(std.hy* p)
    {
-      auh((std.iw*)p, (std.ix*)p);
+      EraseTreeAndHead((std.iw*)p, (std.ix*)p);
    }
 
    internal static void XmlSetAttributesEx(CK2XmlWrapper* p, std.bb* NodeListKey, std.hy* Attributes, Int32 AddEmptyAlso)
@@ -1887,9 +1887,9 @@ internal unsafe partial class Module1
       // An empty attribute list does nothing, just as in XmlSetAttributes.
       if (PeekXmlFile((ip*)((nint)p + 4)) != null && *(UInt32*)((nint)Attributes + 4) > 0u)
       {
-         XmlNode RefNode = asv(p, NodeListKey);
+         XmlNode RefNode = GetNodeByListKey(p, NodeListKey);
          if (RefNode != null)
-            asz(p, RefNode, Attributes, AddEmptyAlso);
+            SetNodeAttributesEx(p, RefNode, Attributes, AddEmptyAlso);
       }
    }
 
@@ -2030,7 +2030,7 @@ internal unsafe partial class Module1
       // The char count is passed explicitly, so embedded '\0' chars are written too.
       if (*(UInt32*)((nint)_Str + 20) >= 8u)
          data = *(Char**)_Str;
-      return aun(_Ostr, data, _Count);
+      return WriteChars(_Ostr, data, _Count);
    }
 
    internal static std.iv* CreateHeadNode(std.ix* _Al)
@@ -2059,7 +2059,7 @@ internal unsafe partial class Module1
    {
       // Largest count for 48-byte nodes: 89478485 * 48 = 4294967280.
       if (_Count > 89478485u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 48u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.iv*)_Result;
@@ -2069,7 +2069,7 @@ internal unsafe partial class Module1
    {
       // Largest count for 44-byte nodes: 97612893 * 44 = 4294967292.
       if (_Count > 97612893u)
-         agq();
+         ThrowBadArrayNewLength();
       UInt32 _Total_size = _Count * 44u;
       void* _Result = _Total_size >= 4096u ? AllocateAligned(_Total_size) : (_Total_size != 0u ? @new(_Total_size) : null);
       return (std.ir*)_Result;
@@ -2082,7 +2082,7 @@ internal unsafe partial class Module1
          EraseSubtree(p, _Al, *(std.iv**)((nint)_Rootnode + 8));
          std.iv* _Erased = _Rootnode;
          _Rootnode = *(std.iv**)_Rootnode;
-         auu(_Al, _Erased);
+         FreeNode(_Al, _Erased);
       }
    }
 
@@ -2093,7 +2093,7 @@ internal unsafe partial class Module1
          EraseSubtree(p, _Al, *(std.ir**)((nint)_Rootnode + 8));
          std.ir* _Erased = _Rootnode;
          _Rootnode = *(std.ir**)_Rootnode;
-         auv(_Al, _Erased);
+         FreeNode(_Al, _Erased);
       }
    }
 
@@ -2158,7 +2158,7 @@ internal unsafe partial class Module1
    {
       // Any previous handle is dropped before the new lock object is stored.
       mainThreadHandle = null;
-      avp(value);
+      SetLockObject(value);
    }
 
    [DebuggerStepThrough]
@@ -2166,7 +2166,7 @@ internal unsafe partial class Module1
    [return: MarshalAs(UnmanagedType.U1)]
    internal static Boolean IsLockInitialized()
    {
-      return avq() != null;
+      return GetLockObject() != null;
    }
 
    [DebuggerStepThrough]
@@ -2192,21 +2192,21 @@ internal unsafe partial class Module1
       // by exactly one UninitializeLock.
       lockRefCount--;
       if (lockRefCount == 0)
-         avr();
+         DestroyLockObject();
    }
 
    [DebuggerStepThrough]
    [SecurityCritical]
    internal static void EnterLock()
    {
-      Monitor.Enter(avq());
+      Monitor.Enter(GetLockObject());
    }
 
    [DebuggerStepThrough]
    [SecurityCritical]
    internal static void ExitLock()
    {
-      Monitor.Exit(avq());
+      Monitor.Exit(GetLockObject());
    }
 
    [DebuggerStepThrough]
@@ -2353,9 +2353,9 @@ internal unsafe partial class Module1
          // count of 32 set below, which the growth check relies on.
          IntPtr ptr = Marshal.AllocHGlobal(128);
 
-         aew = (delegate*<void>*)EncodePointer(ptr.ToPointer());
-         afa = aew;
-         aex = 32u;
+         __onexitbegin_m = (delegate*<void>*)EncodePointer(ptr.ToPointer());
+         __onexitend_m = __onexitbegin_m;
+         __exit_list_size = 32u;
          comSafeResult = 1;
       }
       return comSafeResult;
@@ -2440,8 +2440,8 @@ internal unsafe partial class Module1
    {
       // Native initialization is needed when either startup path is active and has not yet been
       // run. For the second path, the native startup state must also still be uninitialized.
-      return (awi() && !afh) ||
-         (awj() && !afo && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
+      return (HasPerProcess() && !initializedPerProcess) ||
+         (HasNative() && !initializedNative && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
    }
 
    [return: MarshalAs(UnmanagedType.U1)]
@@ -2491,7 +2491,7 @@ internal unsafe partial class Module1
    {
       // The message is set before the step runs, so a failure in the step reports this text.
       SetMessageString((jo*)p, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-      awm();
+      DefaultDomainInitialize();
    }
 
    [DebuggerStepThrough]
@@ -2515,14 +2515,14 @@ internal unsafe partial class Module1
       // Exit callbacks run first. _cexit runs only if the flag says native startup was done here,
       // and the state is then reset so startup can happen again.
       _exit_callback();
-      afh = false;
-      if (afl)
+      initializedPerProcess = false;
+      if (initializedNativeFromCctor)
       {
          _cexit();
          __scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-         afl = false;
+         initializedNativeFromCctor = false;
       }
-      afo = false;
+      initializedNative = false;
       return 0;
    }
 
@@ -2535,12 +2535,12 @@ internal unsafe partial class Module1
       // than once. Nothing runs when the module never finished initializing.
       if (moduleInitialized != 0 && Interlocked.Exchange(ref unloadHandled, 1) == 0)
       {
-         // afi counts the domains that loaded this module. Only the domain that drops it to zero
-         // runs the process-wide teardown.
-         Boolean lastDomain = Interlocked.Decrement(ref afi) == 0;
+         // domainCount counts the domains that loaded this module. Only the domain that drops it to
+         // zero runs the process-wide teardown.
+         Boolean lastDomain = Interlocked.Decrement(ref domainCount) == 0;
          RunAppExitCallbacks();
          if (lastDomain)
-            axd();
+            DefaultDomainUninitialize();
       }
    }
 
@@ -2553,10 +2553,10 @@ internal unsafe partial class Module1
       {
          // Cleanup undoes the domain count that Initialize added. Its own failure is wrapped
          // together with the original load error.
-         Boolean lastDomain = Interlocked.Decrement(ref afi) == 0;
+         Boolean lastDomain = Interlocked.Decrement(ref domainCount) == 0;
          RunAppExitCallbacks();
          if (lastDomain)
-            axd();
+            DefaultDomainUninitialize();
       }
       catch (Exception ex)
       {
@@ -2600,10 +2600,10 @@ internal unsafe partial class Module1
          }
          finally
          {
-            Interlocked.Increment(ref afi);
+            Interlocked.Increment(ref domainCount);
             counted = true;
          }
-         axa(p);
+         InitializeCore(p);
       }
       catch (Exception ex)
       {
