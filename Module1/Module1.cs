@@ -18,7 +18,7 @@ internal unsafe partial class Module1
    [FixedAddressValueType]
    internal static delegate*<void>* __onexitend_app_domain;
    [FixedAddressValueType]
-   internal static void* mainThreadHandle;
+   internal static void* lockHandle;
    [FixedAddressValueType]
    internal static int lockRefCount;
    [FixedAddressValueType]
@@ -2142,12 +2142,12 @@ internal unsafe partial class Module1
 
    [DebuggerStepThrough]
    [SecurityCritical]
-   internal static ValueType GetMainThreadHandle()
+   internal static ValueType GetLockHandle()
    {
       // When no handle is stored, the result is null, not an empty GCHandle.
-      if (mainThreadHandle != null)
+      if (lockHandle != null)
       {
-         IntPtr p = new IntPtr(mainThreadHandle);
+         IntPtr p = new IntPtr(lockHandle);
          return (ValueType)GCHandle.FromIntPtr(p);
       }
       return null;
@@ -2157,7 +2157,7 @@ internal unsafe partial class Module1
    internal static void InitLockObject(Object value)
    {
       // Any previous handle is dropped before the new lock object is stored.
-      mainThreadHandle = null;
+      lockHandle = null;
       SetLockObject(value);
    }
 
